@@ -1,0 +1,8 @@
+namespace Construct.Model
+{
+    public class Renamed
+    {
+        public string NewUid;
+        public string OldUid;
+    }
+}

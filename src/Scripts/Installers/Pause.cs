@@ -1,0 +1,6 @@
+using Zenject;
+
+namespace Installers
+{
+    public class Pause : Signal<bool, Pause> { }
+}

@@ -1,0 +1,11 @@
+namespace Survival.Components
+{
+    public class DropContainerEnums
+    {
+        public enum Type
+        {
+            Opened,
+            Closed
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Acme.Gui;
+using Things.Views;
+using UnityEngine;
+using Zenject;
+
+namespace Installers
+{
+    public class BaseViewInstaller : ScriptableObjectInstaller<BaseViewInstaller>
+    {
+        protected void BindControllWindow<T>(T prefab) where T : Object
+        {
+            if (prefab is MonoBehaviour) (prefab as MonoBehaviour).gameObject.SetActive(false);
+
+            Container.Bind<T>().FromMethod(x => prefab).WhenInjectedInto<UiControllerFactory<T>>();
+            Container.Bind<T>().FromFactory<UiControllerFactory<T>>().AsSingle();
+        }
+        
+        protected void BindInterfaceWindow<T>(T prefab) where T : Object
+        {
+            if (prefab is MonoBehaviour) (prefab as MonoBehaviour).gameObject.SetActive(false);
+
+            Container.Bind<T>().FromMethod(x => prefab).WhenInjectedInto<UiInterfaceFactory<T>>();
+            Container.Bind<T>().FromFactory<UiInterfaceFactory<T>>().AsSingle();
+        }
+    }
+}
