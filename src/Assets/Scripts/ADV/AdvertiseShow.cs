@@ -7,6 +7,7 @@ using Acme.Gui.Signals;
 using Adrvertise;
 using Advertising;
 using Advertising.Enums;
+using Installers;
 using Other;
 using Spreadsheets.Stepables;
 using Survival.Signals;

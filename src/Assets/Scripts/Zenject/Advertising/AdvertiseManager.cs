@@ -1,4 +1,3 @@
-using Advertising.AppoD;
 using Advertising.Interfaces;
 
 namespace Advertising

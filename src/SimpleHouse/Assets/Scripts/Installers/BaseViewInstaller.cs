@@ -1,5 +1,4 @@
 using Acme.Gui;
-using Things.Views;
 using UnityEngine;
 using Zenject;
 

@@ -1,7 +1,6 @@
 using Survival.Drag;
 using Survival.MapEvents;
 using Things.Models;
-using Things.Views;
 using UnityEngine;
 using Zenject;
 

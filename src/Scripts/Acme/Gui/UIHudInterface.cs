@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Acme.Gui
+{
+    public class UIHudInterface : MonoBehaviour
+    {
+    }
+}

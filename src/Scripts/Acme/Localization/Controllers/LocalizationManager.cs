@@ -1,0 +1,6 @@
+namespace Acme.Localization.Controllers
+{
+    public class LocalizationManager
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Advertising.Interfaces
+{
+    public interface IAdvertiseController
+    {
+        IAdvertiseProvider Interstitial { get; }
+        IAdvertiseProvider Video { get; }
+        INativeProvider Native { get; }
+    }
+}

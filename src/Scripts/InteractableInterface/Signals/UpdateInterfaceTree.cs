@@ -1,0 +1,6 @@
+using Zenject;
+
+namespace InteractableInterface.Signals
+{
+    public class UpdateInterfaceTree : Signal<UpdateInterfaceTree> { }
+}

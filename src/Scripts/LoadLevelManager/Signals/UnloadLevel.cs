@@ -1,0 +1,6 @@
+using Zenject;
+
+namespace LoadLevelManager.Signals
+{
+    public class UnloadLevel : Signal<UnloadLevel> { }
+}

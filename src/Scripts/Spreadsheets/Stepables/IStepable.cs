@@ -1,0 +1,7 @@
+namespace Spreadsheets.Stepables
+{
+    public interface IStepable
+    {
+        void Step();
+    }
+}

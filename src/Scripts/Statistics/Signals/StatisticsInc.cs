@@ -1,0 +1,6 @@
+using Zenject;
+
+namespace Statistics.Signals
+{
+    public class StatisticsInc : Signal<string, StatisticsInc> { }
+}

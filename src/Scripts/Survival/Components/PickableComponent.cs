@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Survival.Components
+{
+    public class PickableComponent : MonoBehaviour
+    {
+    }
+}

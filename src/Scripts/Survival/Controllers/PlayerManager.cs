@@ -1,0 +1,6 @@
+namespace Survival.Controllers
+{
+    public class PlayerManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Survival.Drag
+{
+    public class ExtendableBackpackSettings : ScriptableObject
+    {
+    }
+}

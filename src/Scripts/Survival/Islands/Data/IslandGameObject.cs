@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Survival.Islands.Data
+{
+    public class IslandGameObject : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Survival.MapEvents
+{
+    public class LocationEventsSetting : ScriptableObject
+    {
+    }
+}

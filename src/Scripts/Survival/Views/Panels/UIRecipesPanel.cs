@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Survival.Views.Panels
+{
+    public class UIRecipesPanel : MonoBehaviour
+    {
+    }
+}

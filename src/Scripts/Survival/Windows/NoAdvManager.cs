@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Survival.Windows
+{
+    public class NoAdvManager : MonoBehaviour
+    {
+    }
+}

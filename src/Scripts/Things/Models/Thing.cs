@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Things.Models
+{
+    [CreateAssetMenu(menuName = "Game Data/Thing", fileName = "Thing")]
+    public class Thing : ScriptableObject
+    {
+        public string Uid;
+    }
+}
