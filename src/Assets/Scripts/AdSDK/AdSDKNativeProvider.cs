@@ -52,7 +52,7 @@ namespace Advertising.AdSDK
 
     public bool IsPackageExists(string package)
     {
-      return _bridge.Invoke<bool>("isPackageExists");
+      return _bridge.Invoke<bool>("isPackageExists", package);
     }
   }
 }
