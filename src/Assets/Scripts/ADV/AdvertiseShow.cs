@@ -165,8 +165,6 @@ namespace DefaultNamespace
 
         private void OnShow(Result result)
         {
-            CompleteVideo(result);
-
             if (result <= Result.Success)
             {
                 _videoShow?.Invoke();
