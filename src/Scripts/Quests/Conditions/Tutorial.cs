@@ -1,10 +1,14 @@
+using Survival.Signals;
 using UnityEngine;
+using Zenject;
 
 namespace Quests.Conditions
 {
     [CreateAssetMenu(menuName = "Quests/Tutorial", fileName = "Tutorial")]
     public sealed class Tutorial : AbstractCondition
     {
+        [Inject] private TutorialDone _tutorialDone;
+
         private bool _complete;
         
         private void OnComplete()
@@ -13,10 +17,14 @@ namespace Quests.Conditions
         }
         
         public override void Initialize()
-        {   }
+        {
+            _tutorialDone.Listen(OnComplete);
+        }
 
         public override void Destroy()
-        {   }
+        {
+            _tutorialDone.Unlisten(OnComplete);
+        }
 
         public override bool IsActual() => false;
 
