@@ -65,7 +65,7 @@ namespace UnityEngine
     public class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public class WaitForSecondsRealtime : WaitForSeconds { public WaitForSecondsRealtime(float time) : base(time) { } }
     public class WaitForFixedUpdate : YieldInstruction { }
-    public class Coroutine : YieldInstruction { }
+    public class Coroutine { }
 
     public class ScriptableObject : Object
     {
