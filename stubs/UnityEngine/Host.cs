@@ -48,7 +48,6 @@ namespace UnityEngine
         public static void Frame(float deltaTime = 1f / 30f)
         {
             _frame++;
-            Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             var behaviours = Behaviours();
             foreach (var behaviour in behaviours.Where(b => !b.started))
