@@ -96,6 +96,16 @@ namespace Tests
                 Assert.DoesNotContain(entries, e => e.Uid == "Trash");
             }
             Assert.Equal(new[] { 1, 2, 3 }, counts.OrderBy(c => c));
+
+            // More attempts than entries that are not trash: what there is, and no hang.
+            var few = new DropContainerModel.ContainerOpened
+            {
+                MinCommon = 3, MaxCommon = 3,
+                Items = new[] { "A", "Trash" }.Select(uid => new ItemEntry { Uid = uid, Chance = 1f }).ToList()
+            };
+            var draw = System.Threading.Tasks.Task.Run(few.GetEntries);
+            Assert.True(draw.Wait(5000));
+            Assert.Equal(new[] { "A" }, draw.Result.Select(e => e.Uid));
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace Survival.Models
 
                 if (items.Count > 0)
                 {
-                    while (attempts > 0)
+                    while (attempts > 0 && items.Exists(item => item.Uid != "Trash"))
                     {
                         var randomRange = UnityEngine.Random.Range(0f, chanceSum);
                         var currentChance = 0f;
@@ -73,6 +73,7 @@ namespace Survival.Models
                                 else
                                 {
                                     outputBonusArray[itemCount] = items[i];
+                                    chanceSum -= items[i].Chance;
                                     items.RemoveAt(i);
 
                                     attempts--;
@@ -86,6 +87,7 @@ namespace Survival.Models
                     }
                 }
                 
+                Array.Resize(ref outputBonusArray, itemCount);
                 return outputBonusArray;
             }
         }
