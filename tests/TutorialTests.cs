@@ -147,6 +147,12 @@ namespace Tests
             Assert.Equal(new[] { "Start CraftFishingrod", "Start CraftBonfire", "Start CraftRainCatcher", "Start CraftFishNet",
                 "Start FillBottle", "Start CookFish", "Finish CookFish", "Finish FillBottle", "Start Anchor.Swim.2",
                 "Finish Anchor.Swim.3" }, _events);
+
+            Resolve<LoadLevelManager.Signals.UnloadLevel>().Fire();
+            Quests.Awake.Fire("Tutorial05");
+            Quests.Done.Fire("Tutorial39");
+            Resolve<GlobalMapSignals>().StartSwim.Fire(2, 3);
+            Assert.Equal(10, _events.Count);
         }
 
         [Fact]

@@ -365,6 +365,9 @@ namespace DefaultNamespace.Tutorial
         private void Dispose()
         {
             _unloadLevel.Unlisten(Dispose);
+            _questSignals.Awake.Unlisten(OnQuestStart);
+            _questSignals.Done.Unlisten(OnQuestDone);
+            _mapSignals.StartSwim.Unlisten(OnStartSwim);
         }
     }
 }
