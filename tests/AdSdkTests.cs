@@ -52,6 +52,21 @@ namespace Tests
             Assert.Empty(_results);
             Host.Run(0.2f);
             Assert.Equal(new[] { Result.Fail }, _results);
+
+            // A late "SHOWED" and a second show soon after are not failed by an earlier show's timer.
+            Listener.InterstitialState("READY");
+            interstitial.Show(_results.Add);
+            Host.Run(4f);
+            Listener.InterstitialState("SHOWED");
+            Host.Run(2.1f);
+            Listener.InterstitialState("READY");
+            interstitial.Show(_results.Add);
+            Listener.InterstitialState("SHOWED");
+            Host.Run(2.1f);
+            Listener.InterstitialState("READY");
+            interstitial.Show(_results.Add);
+            Host.Run(4f);
+            Assert.Equal(new[] { Result.Fail, Result.Success, Result.Success }, _results);
         }
 
         [Fact]

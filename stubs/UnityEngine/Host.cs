@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        private class Routine
+        private class Routine : Coroutine
         {
             public MonoBehaviour Owner;
             public IEnumerator Body;
@@ -25,8 +25,10 @@ namespace UnityEngine
         {
             var routine = new Routine { Owner = owner, Body = body };
             if (Step(routine)) Routines.Add(routine);
-            return new Coroutine();
+            return routine;
         }
+
+        internal static void Stop(Coroutine routine) => Routines.Remove((Routine)routine);
 
         // Runs the coroutine to its next yield; false once it is over.
         private static bool Step(Routine routine)

@@ -17,6 +17,7 @@ namespace Advertising.AdSDK
         private Action<Result> _onShowResult;
         private readonly bool _autopreload;
         private readonly AdSDKListener _sdk;
+        private Coroutine _failTimer;
 
         public AdSDKFullscreenAdveriseProvider(INativeBridge bridge, AdSDKListener sdk, bool autopreload)
         {
@@ -58,7 +59,7 @@ namespace Advertising.AdSDK
             
             _currentState = AdState.Idle;
             _onShowResult = onShowResult;
-            _sdk.StartCoroutine(FailTimer(5f));
+            _failTimer = _sdk.StartCoroutine(FailTimer(5f));
             if (_autopreload) _sdk.StartCoroutine(PreloadAfterShow());
             _bridge.Invoke("showAd");
         }
@@ -115,14 +116,21 @@ namespace Advertising.AdSDK
                     SwitchState(AdState.NotReady);
                     break;
                 case "REWARD":
+                    StopFailTimer();
                     _sdk.StartCoroutine(DismissTimer(0.01f));
                     break;
                 case "SHOWED":
+                    StopFailTimer();
                     _sdk.StartCoroutine(DismissTimer(2f));
                     break;
                 default:
                     throw new InvalidOperationException("Check Listener");
             }
+        }
+
+        private void StopFailTimer()
+        {
+            if (_failTimer != null) _sdk.StopCoroutine(_failTimer);
         }
 
         private void SwitchState(AdState state)
