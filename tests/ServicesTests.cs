@@ -113,6 +113,12 @@ namespace Tests
             Resolve<Pause>().Fire(true);
             Advertise.ShowVideo("chest", () => { });
             Assert.Equal(1, Logged("реклама включена= True"));
+
+            Restart();
+            UnityEngine.Random.InitState(0);
+            Advertise.ShowInterstitial("shop");
+            Host.Frame();
+            Assert.Equal(0, Logged("ad.impression.interstitial"));
         }
 
         [Fact]

@@ -90,7 +90,8 @@ namespace DefaultNamespace
 
         public void ShowInterstitial(string place, Action onSuccess = null)
         {
-            if (UnityEngine.Random.value < 0.6f
+            if (_advDisabled
+                || UnityEngine.Random.value < 0.6f
                 || NoInternet())
                 return;
             SetPauseForIOS(true);
