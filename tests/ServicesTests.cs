@@ -156,6 +156,15 @@ namespace Tests
             Resolve<Acme.Cloud.DataService.Interfaces.IDataService>().SetLong("save.time.in.game", DateTime.Now.AddHours(-73).Ticks);
             raft.PlayerInGame72Hour();
             Assert.Equal(1, Logged("tracking_retention_3"));
+
+            Restart();
+            raft = Resolve<AnalyticsRaft>();
+            raft.UpLevel5();
+            raft.PlayerSpend20Coins(1);
+            raft.PlayerInGame72Hour();
+            Assert.Equal(1, Logged("tracking_level_up_5"));
+            Assert.Equal(1, Logged("tracking_ad_coins_spent_20"));
+            Assert.Equal(1, Logged("tracking_retention_3"));
         }
 
         [Fact]

@@ -247,6 +247,7 @@ namespace Adrvertise {
 			if (count == 5) {
 				_analyticsManager.Event("tracking_ad_vast_count_5");
 				_lastSendEvents.LastSendEvents.Add("tracking_ad_vast_count_5");
+				SaveEvents();
 			}
 		}
 
@@ -257,6 +258,7 @@ namespace Adrvertise {
 
 			_analyticsManager.Event("tracking_level_up_5");
 			_lastSendEvents.LastSendEvents.Add("tracking_level_up_5");
+			SaveEvents();
 		}
 
 		public void TutorialEnd() {
@@ -286,6 +288,7 @@ namespace Adrvertise {
 				if (hours >= 72) {
 					_analyticsManager.Event("tracking_retention_3");
 					_lastSendEvents.LastSendEvents.Add("tracking_retention_3");
+					SaveEvents();
 				}
 			}
 		}
@@ -306,6 +309,7 @@ namespace Adrvertise {
 			if (count >= 20) {
 				_analyticsManager.Event("tracking_ad_coins_spent_20");
 				_lastSendEvents.LastSendEvents.Add("tracking_ad_coins_spent_20");
+				SaveEvents();
 			}
 		}
 
