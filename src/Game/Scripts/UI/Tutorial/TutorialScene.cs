@@ -93,9 +93,9 @@ namespace DefaultNamespace.Tutorial
 
             //clear scene
             var items = GameObject.FindGameObjectsWithTag("Item");
-            foreach (var gameObject1 in items)
+            foreach (var item in items)
             {
-                Destroy(gameObject1);
+                Destroy(item);
             }
         }
 
