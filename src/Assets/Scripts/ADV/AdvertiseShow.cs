@@ -305,7 +305,7 @@ namespace DefaultNamespace
             }
             else
             {
-                var elapsedSec = (DateTime.Now.Ticks - _waitingVideoTime) / 10_000_000;
+                var elapsedSec = (DateTime.Now.Ticks - _waitingVideoTime) / TimeSpan.TicksPerSecond;
                 if (elapsedSec >= 6) //6 секунд
                 {
                     _isWaitingVideo = false;

@@ -281,7 +281,7 @@ namespace Adrvertise {
 				Debug.Log("[Raft] now day, hour=" + System.DateTime.Now.Day + ", " + System.DateTime.Now.Hour);
 				Debug.Log("[Raft] saved day, hour=" + timeStart.Day + ", " + timeStart.Hour);
 				Debug.Log("[Raft] tick in game=" + deltaTicks);
-				long s = deltaTicks / 10000000;
+				long s = deltaTicks / System.TimeSpan.TicksPerSecond;
 				long m = s / 60;
 				long hours = m / 60;
 				Debug.Log("[Raft] hours in game=" + hours);
