@@ -8,7 +8,7 @@ namespace Installers
     {
         protected void BindControllWindow<T>(T prefab) where T : Object
         {
-            if (prefab is MonoBehaviour) (prefab as MonoBehaviour).gameObject.SetActive(false);
+            if (prefab is MonoBehaviour behaviour) behaviour.gameObject.SetActive(false);
 
             Container.Bind<T>().FromMethod(x => prefab).WhenInjectedInto<UiControllerFactory<T>>();
             Container.Bind<T>().FromFactory<UiControllerFactory<T>>().AsSingle();
@@ -16,7 +16,7 @@ namespace Installers
         
         protected void BindInterfaceWindow<T>(T prefab) where T : Object
         {
-            if (prefab is MonoBehaviour) (prefab as MonoBehaviour).gameObject.SetActive(false);
+            if (prefab is MonoBehaviour behaviour) behaviour.gameObject.SetActive(false);
 
             Container.Bind<T>().FromMethod(x => prefab).WhenInjectedInto<UiInterfaceFactory<T>>();
             Container.Bind<T>().FromFactory<UiInterfaceFactory<T>>().AsSingle();
