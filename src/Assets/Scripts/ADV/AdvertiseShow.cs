@@ -122,8 +122,7 @@ namespace DefaultNamespace
         public void ShowVideo(string place, Action<Result> onComplete, string addAnalyticsData = null)
         {
             Debug.Log("реклама включена= " + _isAdvEnable);
-            var noInternet = NoInternet();
-            if (noInternet)
+            if (NoInternet())
             {
                 _transitions.Alert.Fire("NoInternet");
                 return;
