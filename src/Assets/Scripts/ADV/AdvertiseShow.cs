@@ -228,7 +228,7 @@ namespace DefaultNamespace
 
         public bool IsVideoReady()
         {
-            return Torch.TorchAdProvider.isRewardedVideoReady();
+            return TorchAdProvider.isRewardedVideoReady();
         }
 
         public bool NoInternet()

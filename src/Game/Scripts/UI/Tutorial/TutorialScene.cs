@@ -33,31 +33,31 @@ namespace DefaultNamespace.Tutorial
         private GameObject _tutorialThachGroup;
 
         [Inject]
-        private Acme.Analytics.AnalyticsManager _analyticsManager;
+        private AnalyticsManager _analyticsManager;
 
         [Inject]
-        private LoadLevelManager.Signals.UnloadLevel _unloadLevel;
+        private UnloadLevel _unloadLevel;
 
         [Inject]
         private QuestSignals _questSignals;
 
         [Inject]
-        private global::Survival.Signals.PlayerLookAt _playerLookAt;
+        private PlayerLookAt _playerLookAt;
 
         [Inject]
-        private global::Survival.Signals.LockInput _lockInput;
+        private LockInput _lockInput;
 
         [Inject]
-        private global::Survival.Signals.EventMessage _eventMessage;
+        private EventMessage _eventMessage;
 
         [Inject]
         private DiContainer _di;
 
         [Inject]
-        private Construct.Model.Builder _builder;
+        private Builder _builder;
 
         [Inject]
-        private Things.Models.Items _items;
+        private Items _items;
 
         [Inject]
         private UIHudMarkerView _markerView;
@@ -78,7 +78,7 @@ namespace DefaultNamespace.Tutorial
         private AnalyticsRaft _analyticsRaft;
 
         [Inject]
-        private global::Survival.GlobalMap.GlobalMapSignals _mapSignals;
+        private GlobalMapSignals _mapSignals;
 
         private GameObject _go;
 

@@ -23,7 +23,7 @@ namespace Adrvertise {
 
 		private int _visitedIslands;
 
-		private AnalyticsRaft.LastEvents _lastSendEvents = new AnalyticsRaft.LastEvents();
+		private LastEvents _lastSendEvents = new LastEvents();
 
 		public AnalyticsRaft(AnalyticsManager analyticsManager, IDataService dataService) {
 			_analyticsManager = analyticsManager;
